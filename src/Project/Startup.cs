@@ -2,6 +2,7 @@
  * Starts the Windows Forms application on the main form.
  */
 using System;
+using System.IO;
 using System.Windows.Forms;
 
 namespace Project
@@ -13,6 +14,16 @@ namespace Project
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+
+            // KeyTable.bin beside the program holds Security's 512-byte key table.
+            try
+            {
+                Security.KeyTable = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "KeyTable.bin"));
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.ToString(), "Error e003", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
 
             EnvironmentForm Env = new EnvironmentForm();
 
