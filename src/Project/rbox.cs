@@ -26,10 +26,17 @@ namespace Project
         /// </summary>
         private bool Editing = false;
         private int Index = 0;
+        /// <summary>
+        /// One font instance for this box and Fix, so the RTF that is copied back carries it; Mono
+        /// repaints all text in ForeColor whenever Font is given a new instance.
+        /// </summary>
+        private static Font Consolas = new System.Drawing.Font("Consolas", 8.25F);
 
         public rbox()
             : base()
         {
+            this.Font = this.Fix.Font = Consolas;
+
             return;
         }
 
@@ -60,7 +67,7 @@ namespace Project
                     base.OnTextChanged(e);
                     // The font is reset to Consolas 8.25 after every pass, over whatever font the
                     // copied RTF carried.
-                    this.Font = new System.Drawing.Font("Consolas", 8.25F);
+                    this.Font = Consolas;
                     Editing = false;
                 }
             }
