@@ -126,7 +126,7 @@ public static class Security
             {
                 fixed (byte* Ref = Buffer)
 	            {
-		            if (*(int*)(Ref + 0) == 0x1f11f311 && *(Int16*)(Ref + 4) == 0x74)
+		            if (Buffer.Length >= 6 && *(int*)(Ref + 0) == 0x1f11f311 && *(Int16*)(Ref + 4) == 0x74)
                     {
                         Offset = 4;
                     }

@@ -59,18 +59,19 @@ public class FormTests
         Accepted.NoDelay = true;
 
         byte[][] Plain = Enumerable.Range(1, 5).Select(x => new byte[] { (byte)x, 0, 1, 0, 2, 0, 0, 0 }.Concat(Enumerable.Range(x, 14).Select(b => (byte)b)).ToArray()).ToArray();
-        Plain[3] = Plain[3].Concat(new byte[0x74 - 4 - Plain[3].Length]).ToArray();
+        Plain[2] = Plain[2].Concat(new byte[0x74 - 4 - Plain[2].Length]).ToArray();
         byte[][] Packets = Plain.Select((x, i) => Game.Encrypt(x, SecurityTests.Table, (byte)(i * 50 + 1))).ToArray();
         byte[] Bad = Game.Encrypt(Plain[0], SecurityTests.Table, 7);
         Bad[3] ^= 0xff;
 
         Action<TcpClient, byte[]> Write = (Side, Data) => { Side.GetStream().Write(Data, 0, Data.Length); Thread.Sleep(200); };
         Write(Client, Packets[0].Concat(Packets[1]).ToArray());
-        Write(Accepted, Packets[2].Take(12).ToArray());
-        Write(Accepted, Packets[2].Skip(12).ToArray());
-        Write(Client, BitConverter.GetBytes(0x1f11f311).Concat(Packets[3]).ToArray());
+        // A server packet split around a client one, its tail shorter than a header.
+        Write(Accepted, Packets[3].Take(16).ToArray());
+        Write(Client, BitConverter.GetBytes(0x1f11f311).Concat(Packets[2]).ToArray());
+        Write(Accepted, Packets[3].Skip(16).ToArray());
         Write(Accepted, Bad);
-        Write(Client, Packets[4]);
+        Write(Accepted, Packets[4]);
 
         Pump(() => List.Items.Count >= 5);
         Find<Button>(Env, "btnStart").PerformClick();
@@ -79,7 +80,7 @@ public class FormTests
         Server.Stop();
 
         Assert.Equal(5, List.Items.Count);
-        string[] Directions = { "Send", "Send", "Recv", "Send", "Send" };
+        string[] Directions = { "Send", "Send", "Send", "Recv", "Recv" };
 
         for (int i = 0; i < 5; i++)
         {

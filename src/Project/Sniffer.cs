@@ -1,7 +1,8 @@
 /*
- * Captures IPv4 traffic through a raw socket, keeps only segments whose port fields at bytes 20
- * and 22 match the chosen port, and cuts their payload stream into packets. Each receive appends
- * the payload to Temp, which carries unfinished bytes from one receive to the next.
+ * Captures IPv4 traffic through a raw socket, keeps only TCP segments whose port fields, after
+ * the IP header, match the chosen port, and cuts their payload stream into packets. Each receive
+ * appends the payload to Temp, the list of its direction, which carries unfinished bytes from one
+ * receive to the next.
  * Security.Decrypt is tried on a copy of Temp, and every packet it accepts goes to
  * Win.Environment.SavePacket and is removed from Temp. The receive is re-armed after every
  * callback until Close clears Online.
@@ -23,16 +24,18 @@ namespace Project
         private Socket Conn = null;
         private Int32 Port = -1;
         /// <summary>
-        /// Bytes received but not yet consumed as whole packets.
+        /// Bytes received but not yet consumed as whole packets, one list for each direction
+        /// (index 1 for segments sent to the port); Temp is the one of the current receive.
         /// </summary>
         private List<byte> Temp = null;
+        private List<byte>[] Temps = null;
 
         public Sniffer(IPAddress IP, int Port)
         {
             try
             {
                 Online = true;
-                Temp = new List<byte>();
+                Temps = new List<byte>[] { new List<byte>(), new List<byte>() };
 
                 this.IP = IP;
                 this.Port = Port;
@@ -87,15 +90,17 @@ namespace Project
             {
                 if (Online)
                 {
-                    // Ports are read big-endian after a 20-byte IP header; the flag passed to
-                    // SavePacket is true when the destination port matched.
-                    ushort Port1 = (UInt16)IPAddress.NetworkToHostOrder(BitConverter.ToInt16(Buffer, 20));
-                    ushort Port2 = (UInt16)IPAddress.NetworkToHostOrder(BitConverter.ToInt16(Buffer, 22));
+                    int Length = Conn.EndReceive(Result);
 
-                    if (Port1 == Port || Port2 == Port)
+                    // Ports are read big-endian after the IP header, whose length in 32-bit words
+                    // is the low half of byte 0; byte 9 is the protocol, 6 for TCP. The flag passed
+                    // to SavePacket is true when the destination port matched.
+                    int IPSize = (Buffer[0] & 0x0f) * 4;
+                    ushort Port1 = (UInt16)IPAddress.NetworkToHostOrder(BitConverter.ToInt16(Buffer, IPSize));
+                    ushort Port2 = (UInt16)IPAddress.NetworkToHostOrder(BitConverter.ToInt16(Buffer, IPSize + 2));
+
+                    if (Buffer[9] == 6 && (Port1 == Port || Port2 == Port))
                     {
-                        int Length = Conn.EndReceive(Result);
-
                         if (Length < 1)
                         {
                             return;
@@ -103,14 +108,17 @@ namespace Project
 
                         Array.Resize(ref Buffer, Length);
 
-                        // Drops 40 bytes of IP and TCP headers, assuming neither carries options.
-                        Buffer = Buffer.Skip(40).ToArray();
+                        // Drops the IP and TCP headers with their options; the TCP header's
+                        // length in 32-bit words is the high half of its byte 12.
+                        Buffer = Buffer.Skip(IPSize + (Buffer[IPSize + 12] >> 4) * 4).ToArray();
 
-                        if (Buffer.Length < 12)
+                        // A segment without payload is skipped; a short one may end a packet.
+                        if (Buffer.Length < 1)
                         {
                             return;
                         }
 
+                        Temp = Temps[(Port2 == Port) ? (1) : (0)];
                         Temp.AddRange(Buffer);
 
                         int First_Count = Temp.Count();
@@ -139,7 +147,7 @@ namespace Project
                                 }
                                 else
                                 {
-                                    Temp = new List<byte>();
+                                    Temp.Clear();
                                     Temp.AddRange(Buffer);
                                 }
                             }
