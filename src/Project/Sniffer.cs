@@ -18,7 +18,7 @@ namespace Project
 {
     public class Sniffer
     {
-        private Byte[] Buffer = null, pBuffer = null;
+        private Byte[] Buffer = null;
         private IPAddress IP = null;
         private Boolean Online = false;
         private Socket Conn = null;
@@ -44,7 +44,7 @@ namespace Project
                 // administrator rights.
                 this.Conn = new Socket(AddressFamily.InterNetwork, SocketType.Raw, ProtocolType.IP);
                 this.Conn.Bind(new IPEndPoint(this.IP, 0));
-                this.Conn.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AcceptConnection, 1);
+                this.Conn.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.HeaderIncluded, 1);
                 this.Conn.IOControl(IOControlCode.ReceiveAll, new Byte[4] { 1, 0, 0, 0 }, null);
 
                 Buffer = new Byte[32767];
@@ -121,7 +121,7 @@ namespace Project
                         Temp = Temps[(Port2 == Port) ? (1) : (0)];
                         Temp.AddRange(Buffer);
 
-                        int First_Count = Temp.Count();
+                        int First_Count = Temp.Count;
                         bool Searching = true;
                         byte[] Stream = null;
 
@@ -129,7 +129,7 @@ namespace Project
                         {
                             // Decrypt works in place, so it gets a copy and Temp keeps the
                             // encrypted bytes.
-                            Stream = Temp.ToList().ToArray();
+                            Stream = Temp.ToArray();
 
                             int InitialOffset = Security.Decrypt(Stream);
 
