@@ -23,42 +23,39 @@ public static class Security
             byte PacketKey = 0, CheckSum = 0;
             int InitialOffset = GetInitialOffset(pBuffer);
 
-            uint dwKeyTableAddress = KeyTable[pBuffer[InitialOffset + 2] * 2];
-            uint dwXorKeyAddress = 0;
+            uint KeyIndex = KeyTable[pBuffer[InitialOffset + 2] * 2];
+            uint Key = 0;
 
             // Bytes 0-1 hold the packet length, and bytes 4 up to that length are encrypted.
-            short PacketSize = (BitConverter.ToInt16(pBuffer, InitialOffset));
+            short PacketSize = BitConverter.ToInt16(pBuffer, InitialOffset);
 
             for (int i = 4; i < PacketSize; i++)
             {
                 PacketKey += pBuffer[i + InitialOffset];
-                dwXorKeyAddress = KeyTable[((int)dwKeyTableAddress & 0x000000ff) * 2 + 1];
+                Key = KeyTable[(KeyIndex & 0x000000ff) * 2 + 1];
 
                 // For a table value of 0x90, position 0 subtracts (0x90<<1)&0xff = 0x20 and
                 // position 1 adds 0x90>>3 = 0x12.
                 switch (i & 3)
                 {
                     case 0:
-                        pBuffer[i + InitialOffset] -= (byte)((dwXorKeyAddress << 1) & 0xff);
+                        pBuffer[i + InitialOffset] -= (byte)((Key << 1) & 0xff);
                         break;
                     case 1:
-                        pBuffer[i + InitialOffset] += (byte)((dwXorKeyAddress >> 3) & 0xff);
+                        pBuffer[i + InitialOffset] += (byte)((Key >> 3) & 0xff);
                         break;
                     case 2:
-                        pBuffer[i + InitialOffset] -= (byte)((dwXorKeyAddress << 2) & 0xff);
+                        pBuffer[i + InitialOffset] -= (byte)((Key << 2) & 0xff);
                         break;
                     case 3:
-                        pBuffer[i + InitialOffset] += (byte)((dwXorKeyAddress >> 5) & 0xff);
+                        pBuffer[i + InitialOffset] += (byte)((Key >> 5) & 0xff);
                         break;
                 }
 
                 CheckSum += pBuffer[i + InitialOffset];
 
-                dwKeyTableAddress += 1;
+                KeyIndex += 1;
             }
-
-            PacketKey &= 0x000000ff;
-            CheckSum &= 0x000000ff;
 
             // The byte at start+3 must equal PacketKey minus CheckSum, modulo 256.
             return (pBuffer[3 + InitialOffset] == (byte)(PacketKey - CheckSum)) ? (InitialOffset) : (-1);
@@ -100,9 +97,9 @@ public static class Security
 
         try
         {
-            Hash = (byte)(GetHash() & 0x800000ff);
+            Hash = (byte)GetHash();
 
-            return (byte)(Hash & 0xff);
+            return Hash;
         }
         catch (Exception e)
         {
@@ -126,7 +123,7 @@ public static class Security
             {
                 fixed (byte* Ref = Buffer)
 	            {
-		            if (Buffer.Length >= 6 && *(int*)(Ref + 0) == 0x1f11f311 && *(Int16*)(Ref + 4) == 0x74)
+		            if (Buffer.Length >= 6 && *(int*)Ref == 0x1f11f311 && *(Int16*)(Ref + 4) == 0x74)
                     {
                         Offset = 4;
                     }
