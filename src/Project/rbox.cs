@@ -30,14 +30,12 @@ namespace Project
         /// One font instance for this box and Fix, so the RTF that is copied back carries it; Mono
         /// repaints all text in ForeColor whenever Font is given a new instance.
         /// </summary>
-        private static Font Consolas = new System.Drawing.Font("Consolas", 8.25F);
+        private static Font Consolas = new Font("Consolas", 8.25F);
 
         public rbox()
             : base()
         {
             this.Font = this.Fix.Font = Consolas;
-
-            return;
         }
 
         protected override void OnTextChanged(EventArgs e)
@@ -104,7 +102,7 @@ namespace Project
             // j marks where the current line starts in Fix's text.
             for (int i = 0, j = 0; i < this.Fix.TextLength; i++)
             {
-                char Letter = (char)this.Fix.Text[i];
+                char Letter = this.Fix.Text[i];
 
                 // The last character ends the final line even without a newline; it is appended
                 // below, because the else branch is skipped.
@@ -137,26 +135,26 @@ namespace Project
                         // Semicolons are removed and the line is split on single spaces, so "int32
                         // id;" gives ["int32", "id"]. Two spaces in a row, or a leading space,
                         // leave an empty word.
-                        String[] Buffer = Data.Replace(";", "").Split(' ');
+                        String[] Words = Data.Replace(";", "").Split(' ');
 
                         // A line with a single word, such as "int32", ends the pass.
-                        if (Buffer.Length < 2)
+                        if (Words.Length < 2)
                         {
                             break;
                         }
 
-                        if (!(string.IsNullOrEmpty(Buffer[0])) && !(string.IsNullOrEmpty(Buffer[1])))
+                        if (!(string.IsNullOrEmpty(Words[0])) && !(string.IsNullOrEmpty(Words[1])))
                         {
                             // Type and name are compared in lower case, so "INT32" and "int32" are
                             // the same type; scalar rows still show the name as typed.
-                            string Type = Buffer[0].ToLower();
-                            string Value = Buffer[1].ToLower();
+                            string Type = Words[0].ToLower();
+                            string Field = Words[1].ToLower();
                             string Array = string.Empty;
                             bool Valid = true;
 
                             // No '[' means a single value; a '[' needs a matching ']' or the pass
                             // ends.
-                            if (!(Value.Contains("[")))
+                            if (!(Field.Contains("[")))
                             {
                                 switch (Type)
                                 {
@@ -164,70 +162,70 @@ namespace Project
                                         {
                                             // GetValue decodes the value at Offset and writes the
                                             // offset for the next field back into Offset.
-                                            Win.Struct.dgInfo.Rows.Add("Char", string.Format("{0}:", Buffer[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
+                                            Win.Struct.dgInfo.Rows.Add("Char", string.Format("{0}:", Words[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
 
                                             break;
                                         }
                                     case "int8":
                                     case "sbyte":
                                         {
-                                            Win.Struct.dgInfo.Rows.Add("Int8", string.Format("{0}:", Buffer[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
+                                            Win.Struct.dgInfo.Rows.Add("Int8", string.Format("{0}:", Words[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
 
                                             break;
                                         }
                                     case "uint8":
                                     case "byte":
                                         {
-                                            Win.Struct.dgInfo.Rows.Add("UInt8", string.Format("{0}:", Buffer[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
+                                            Win.Struct.dgInfo.Rows.Add("UInt8", string.Format("{0}:", Words[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
 
                                             break;
                                         }
                                     case "short":
                                     case "int16":
                                         {
-                                            Win.Struct.dgInfo.Rows.Add("Int16", string.Format("{0}:", Buffer[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
+                                            Win.Struct.dgInfo.Rows.Add("Int16", string.Format("{0}:", Words[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
 
                                             break;
                                         }
                                     case "ushort":
                                     case "uint16":
                                         {
-                                            Win.Struct.dgInfo.Rows.Add("UInt16", string.Format("{0}:", Buffer[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
+                                            Win.Struct.dgInfo.Rows.Add("UInt16", string.Format("{0}:", Words[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
 
                                             break;
                                         }
                                     case "int":
                                     case "int32":
                                         {
-                                            Win.Struct.dgInfo.Rows.Add("Int32", string.Format("{0}:", Buffer[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
+                                            Win.Struct.dgInfo.Rows.Add("Int32", string.Format("{0}:", Words[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
 
                                             break;
                                         }
                                     case "uint":
                                     case "uint32":
                                         {
-                                            Win.Struct.dgInfo.Rows.Add("UInt32", string.Format("{0}:", Buffer[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
+                                            Win.Struct.dgInfo.Rows.Add("UInt32", string.Format("{0}:", Words[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
 
                                             break;
                                         }
                                     case "long":
                                     case "int64":
                                         {
-                                            Win.Struct.dgInfo.Rows.Add("Int64", string.Format("{0}:", Buffer[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
+                                            Win.Struct.dgInfo.Rows.Add("Int64", string.Format("{0}:", Words[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
 
                                             break;
                                         }
                                     case "ulong":
                                     case "uint64":
                                         {
-                                            Win.Struct.dgInfo.Rows.Add("UInt64", string.Format("{0}:", Buffer[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
+                                            Win.Struct.dgInfo.Rows.Add("UInt64", string.Format("{0}:", Words[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
 
                                             break;
                                         }
                                     case "float":
                                     case "single":
                                         {
-                                            Win.Struct.dgInfo.Rows.Add("Float", string.Format("{0}:", Buffer[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
+                                            Win.Struct.dgInfo.Rows.Add("Float", string.Format("{0}:", Words[1]), string.Format("{0}", Win.Struct.GetValue(Type, Offset, out Offset)));
 
                                             break;
                                         }
@@ -241,17 +239,17 @@ namespace Project
                                         }
                                 }
                             }
-                            else if (Value.Contains("]"))
+                            else if (Field.Contains("]"))
                             {
                                 // "name[4]" splits into ["name", "4", ""], giving the row name and
                                 // the count.
-                                string[] Buffer1 = Value.Split('[', ']');
+                                string[] Parts = Field.Split('[', ']');
 
                                 int Count = 0;
 
                                 // A count that doesn't parse stays 0 and, like a negative count,
                                 // makes the line invalid.
-                                int.TryParse(Buffer1[1], out Count);
+                                int.TryParse(Parts[1], out Count);
 
                                 if (Count <= 0)
                                 {
@@ -272,63 +270,63 @@ namespace Project
                                         case "int8":
                                         case "sbyte":
                                             {
-                                                Win.Struct.dgInfo.Rows.Add(string.Format("Int8[{0}]", Count), string.Format("{0}:", Buffer1[0]), string.Format("{{ {0} }}", Array));
+                                                Win.Struct.dgInfo.Rows.Add(string.Format("Int8[{0}]", Count), string.Format("{0}:", Parts[0]), string.Format("{{ {0} }}", Array));
 
                                                 break;
                                             }
                                         case "uint8":
                                         case "byte":
                                             {
-                                                Win.Struct.dgInfo.Rows.Add(string.Format("UInt8[{0}]", Count), string.Format("{0}:", Buffer1[0]), string.Format("{{ {0} }}", Array));
+                                                Win.Struct.dgInfo.Rows.Add(string.Format("UInt8[{0}]", Count), string.Format("{0}:", Parts[0]), string.Format("{{ {0} }}", Array));
 
                                                 break;
                                             }
                                         case "short":
                                         case "int16":
                                             {
-                                                Win.Struct.dgInfo.Rows.Add(string.Format("Int16[{0}]", Count), string.Format("{0}:", Buffer1[0]), string.Format("{{ {0} }}", Array));
+                                                Win.Struct.dgInfo.Rows.Add(string.Format("Int16[{0}]", Count), string.Format("{0}:", Parts[0]), string.Format("{{ {0} }}", Array));
 
                                                 break;
                                             }
                                         case "ushort":
                                         case "uint16":
                                             {
-                                                Win.Struct.dgInfo.Rows.Add(string.Format("UInt16[{0}]", Count), string.Format("{0}:", Buffer1[0]), string.Format("{{ {0} }}", Array));
+                                                Win.Struct.dgInfo.Rows.Add(string.Format("UInt16[{0}]", Count), string.Format("{0}:", Parts[0]), string.Format("{{ {0} }}", Array));
 
                                                 break;
                                             }
                                         case "int":
                                         case "int32":
                                             {
-                                                Win.Struct.dgInfo.Rows.Add(string.Format("Int32[{0}]", Count), string.Format("{0}:", Buffer1[0]), string.Format("{{ {0} }}", Array));
+                                                Win.Struct.dgInfo.Rows.Add(string.Format("Int32[{0}]", Count), string.Format("{0}:", Parts[0]), string.Format("{{ {0} }}", Array));
 
                                                 break;
                                             }
                                         case "uint":
                                         case "uint32":
                                             {
-                                                Win.Struct.dgInfo.Rows.Add(string.Format("UInt32[{0}]", Count), string.Format("{0}:", Buffer1[0]), string.Format("{{ {0} }}", Array));
+                                                Win.Struct.dgInfo.Rows.Add(string.Format("UInt32[{0}]", Count), string.Format("{0}:", Parts[0]), string.Format("{{ {0} }}", Array));
 
                                                 break;
                                             }
                                         case "long":
                                         case "int64":
                                             {
-                                                Win.Struct.dgInfo.Rows.Add(string.Format("Int64[{0}]", Count), string.Format("{0}:", Buffer1[0]), string.Format("{{ {0} }}", Array));
+                                                Win.Struct.dgInfo.Rows.Add(string.Format("Int64[{0}]", Count), string.Format("{0}:", Parts[0]), string.Format("{{ {0} }}", Array));
 
                                                 break;
                                             }
                                         case "ulong":
                                         case "uint64":
                                             {
-                                                Win.Struct.dgInfo.Rows.Add(string.Format("UInt64[{0}]", Count), string.Format("{0}:", Buffer1[0]), string.Format("{{ {0} }}", Array));
+                                                Win.Struct.dgInfo.Rows.Add(string.Format("UInt64[{0}]", Count), string.Format("{0}:", Parts[0]), string.Format("{{ {0} }}", Array));
 
                                                 break;
                                             }
                                         case "float":
                                         case "single":
                                             {
-                                                Win.Struct.dgInfo.Rows.Add(string.Format("Float[{0}]", Count), string.Format("{0}:", Buffer1[0]), string.Format("{{ {0} }}", Array));
+                                                Win.Struct.dgInfo.Rows.Add(string.Format("Float[{0}]", Count), string.Format("{0}:", Parts[0]), string.Format("{{ {0} }}", Array));
 
                                                 break;
                                             }
@@ -341,16 +339,14 @@ namespace Project
                                     // 12 reads bytes 12 to 15 and leaves Offset at 16.
                                     for (int x = 0; x < Count; x++)
                                     {
-                                        char Buffer2 = (char)Win.Environment.pCurInfo.Buffer[Offset];
-
-                                        Array += Buffer2;
+                                        Array += (char)Win.Environment.pCurInfo.Buffer[Offset];
 
                                         Offset += 1;
                                     }
 
                                     // The char array row shows the bytes as one string, without
                                     // braces.
-                                    Win.Struct.dgInfo.Rows.Add(string.Format("Char[{0}]", Count), string.Format("{0}:", Buffer1[0]), Array);
+                                    Win.Struct.dgInfo.Rows.Add(string.Format("Char[{0}]", Count), string.Format("{0}:", Parts[0]), Array);
                                 }
                             }
                             else
@@ -376,7 +372,7 @@ namespace Project
 
                             // A valid line gets only its type word in blue.
                             this.Fix.SelectionStart = j;
-                            this.Fix.SelectionLength = Buffer[0].Length;
+                            this.Fix.SelectionLength = Words[0].Length;
                             this.Fix.SelectionColor = Color.Blue;
 
                             this.Fix.SelectionStart = PrevIndex;
